@@ -1141,14 +1141,28 @@ public class AnimalInfo : MonoBehaviour {
 				m_pInfoIcon.Move(m_goChild.transform.position + m_vInfoIconOffset);
 			}	
 		}
+
+		if(null != m_pDisposeUI)	m_pDisposeUI.Move(m_goChild.transform.position);
+		if(null != m_pAnimalPopupUI)	m_pAnimalPopupUI.Move(m_goChild.transform.position);
 	}
 
 	public void InitObjectDisposeUI()
 	{
+		// DisposeUI pairs with this animal by the name "DisposeUI" + name.
+		GameObject obj = (GameObject)GameObject.Instantiate( Resources.Load("Prefabs/DisposeUI") );
+		obj.name = "DisposeUI" + name;
+		m_pDisposeUI = obj.GetComponent<DisposeUI>();
 	}
 
 	public void InitAnimalPopupUI()
 	{
+		if(null != m_pAnimalPopupUI)
+		{
+			DestroyObject(m_pAnimalPopupUI.gameObject);
+		}
+		GameObject obj = (GameObject)GameObject.Instantiate( Resources.Load("Prefabs/AnimalPopupUI") );
+		obj.name = "AnimalPopupUI" + name;
+		m_pAnimalPopupUI = obj.GetComponent<DisposeUI>();
 	}
 	
 	public void DeleteAnimalPopupUI(ButtonClick.BUTTONTYPE eType)
@@ -1200,13 +1214,12 @@ public class AnimalInfo : MonoBehaviour {
 			break;	
 		}
 
-		// This assumes the popup and the info icon exist. Destroy on m_pInfoIcon removes only the
-		// component, not its game object.
+		// This assumes the popup and the info icon exist. The info icon is hidden, not removed,
+		// since mode changes and selling still use it.
 		DestroyObject(m_pAnimalPopupUI.gameObject);
 		m_pAnimalPopupUI = null;
 		
-		GameObject.Destroy(m_pInfoIcon);
-		m_pInfoIcon = null;
+		m_pInfoIcon.gameObject.SetActive(false);
 	}
 
 	/// <summary>

@@ -375,9 +375,9 @@ public class AnimalManager : MonoBehaviour
 
             m_lpAnimal[idx].InitObjectDisposeUI();
 
-            if (null != StoreTempUI.instance)
+            if (null != TempUI.instance)
             {
-                StoreTempUI.instance.ClickListMenu();
+                TempUI.instance.StoreDisposeMode();
             }
 
             GameObject infoButton = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/AnimalInfoButton"));

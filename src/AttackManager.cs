@@ -239,6 +239,7 @@ public class AttackManager : MonoBehaviour
 		
 		List<Vector3> vListPosition = new List<Vector3>();
 		List<Vector3> vListLocalPosition = new List<Vector3>();
+		List<AnimalInfo> lpTarget = new List<AnimalInfo>();
 		if(0 < AnimalManager.instance.GetAnimalData().Count)
 		{
 			for (int i = 0; i < AnimalManager.instance.GetAnimalData().Count; i++)
@@ -247,6 +248,7 @@ public class AttackManager : MonoBehaviour
 				{
 					vListPosition.Add(AnimalManager.instance.GetAnimalData()[i].m_goChild.transform.position);
 					vListLocalPosition.Add(AnimalManager.instance.GetAnimalData()[i].m_goChild.transform.localPosition);
+					lpTarget.Add(AnimalManager.instance.GetAnimalData()[i]);
 				}
 			}
 		}
@@ -288,6 +290,7 @@ public class AttackManager : MonoBehaviour
 				tp.delay = 1f;
 				tp.duration = 3f;
 				tp.Play(true);
+				StartCoroutine(DelayAttackAnimal(m_lpAttack[i], lpTarget[i], tp.delay + tp.duration));
 				GameObject goEffect = Instantiate(EffectManager.instance.GetEffectType(EffectManager.EFFECTTYPE.ATTACKMOVE)) as GameObject;
 				goEffect.transform.localPosition = m_lpAttack[i].transform.position;
 				goEffect.transform.localPosition = new Vector3(goEffect.transform.localPosition.x, goEffect.transform.localPosition.y + 0.1f, goEffect.transform.localPosition.z);
@@ -306,6 +309,13 @@ public class AttackManager : MonoBehaviour
 		TargetMove();
 	}
 
+	IEnumerator DelayAttackAnimal(AttackInfo pAttack, AnimalInfo pTarget, float delay)
+	{
+		yield return new WaitForSeconds(delay);
+		// An intruder still alive when it arrives makes its target sick.
+		if(m_lpAttack.Contains(pAttack) && null != pTarget)
+			pTarget.SendMessage("AnimalAttack");
+	}
 	IEnumerator CreateDelayMove()
 	{
 		yield return new WaitForSeconds(4f);

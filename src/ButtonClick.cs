@@ -262,6 +262,8 @@ public class ButtonClick : MonoBehaviour {
 				if(false == PlayScene.instance.m_bInitLoadCheck)
 					return;
 				StageInfoManager.instance.SaveStageAnimalInfo();
+				// The menu is no play stage, so nothing there saves over this stage's herd.
+				StageInfoManager.instance.m_eStageLevelType = StageInfoManager.STAGELEVEL.COVERMENU;
 				Application.LoadLevel("MenuPage");
 				GoogleAnalytics.instance.LogScreen("MenuPage");
 			}
@@ -358,9 +360,8 @@ public class ButtonClick : MonoBehaviour {
 				if(null != PlayScene.instance.m_pStageInfo)
 				{
 					
-					// The stage info is only checked here, then the camera is reset through
-					// PlayScene.
-					PlayScene.instance.InitCamera();
+					// Turns the play-time coin effect off or on.
+					PlayScene.instance.m_pStageInfo.AutoCoinButton();
 				}
 				else
 					Debug.LogError("PlayScene.instance.m_pStageInfo : Null");

@@ -15,7 +15,7 @@ public class Dispose : MonoBehaviour
 
     void OnMouseDown()
     {
-        if (MainCameraControl.instance.m_eControlType == MainCameraControl.CONTROLTYPE.CONTROLTYPE_NONE)
+        if (MainCameraControl.instance.m_eControlType == MainCameraControl.CONTROLTYPE.CAMERA)
             return;
 
         StartDispose();
@@ -28,7 +28,7 @@ public class Dispose : MonoBehaviour
         {
             // Remembers the start position only on the first drag, so a repeated StartDispose does
             // not overwrite it.
-            if (info.m_eDisposeState == AnimalInfo.DISPOSETYPE.NONE)
+            if (info.m_eDisposeState == AnimalInfo.DISPOSESTATE.WASMADE)
                 info.m_vWasMadeOldPosition = info.m_goChild.transform.localPosition;
         }
 
@@ -40,7 +40,7 @@ public class Dispose : MonoBehaviour
 
     public void StopDispose()
     {
-        if (MainCameraControl.instance.m_eControlType == MainCameraControl.CONTROLTYPE.CONTROLTYPE_NONE)
+        if (MainCameraControl.instance.m_eControlType == MainCameraControl.CONTROLTYPE.CAMERA)
             return;
 
         // The popup is rebuilt only when a drag was actually in progress.
@@ -64,7 +64,7 @@ public class Dispose : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (MainCameraControl.instance.m_eControlType == MainCameraControl.CONTROLTYPE.CONTROLTYPE_NONE)
+        if (MainCameraControl.instance.m_eControlType == MainCameraControl.CONTROLTYPE.CAMERA)
             return;
 
         // Releasing the button anywhere ends the drag, even off the object.

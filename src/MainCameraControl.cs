@@ -166,6 +166,10 @@ public class MainCameraControl : MonoBehaviour {
 	/// <summary> 카메라 타입 변경 </summary>
 	void ChangeCameraState()
 	{
+		if(CONTROLTYPE.CAMERA == m_eControlType)
+			PlayScene.instance.m_pStageInfo.SetCameraMode(CONTROLTYPE.DISPOSE);
+		else
+			PlayScene.instance.m_pStageInfo.SetCameraMode(CONTROLTYPE.CAMERA);
 	}
 	/// <summary> 줌 인 아웃 </summary>
 	void ZoomInOut()

@@ -1,8 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Component with no members; adding it to an object does nothing.
+/// Ad button component: AdsButtonClick asks the ad service to show an ad.
 /// </summary>
 public class NGAdmob : MonoBehaviour 
 {
+	public void AdsButtonClick()
+	{
+		AdService.ShowAd();
+	}
 }

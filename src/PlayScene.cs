@@ -171,6 +171,11 @@ public class PlayScene : MonoBehaviour
 		SetAnimalLimitCount();
 		
 		InitCamera();
+		
+		// The expansion icon sells the next farm level at its fence price and hides past the last.
+		int nFarm = UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM];
+		m_pExpansionIcon.gameObject.SetActive(nFarm < m_nFenceCountPrice.Length);
+		if(nFarm < m_nFenceCountPrice.Length)	m_pExpansionIcon.SetExpanPrice(m_nFenceCountPrice[nFarm]);
 	}
 	
 	private void SetAnimalLimitCount()
@@ -278,6 +283,8 @@ public class PlayScene : MonoBehaviour
 	
 	public void BuyFarmExpansion()
 	{
+		UpgradeManager.instance.SetUpgrade(UpgradeManager.UPGRADETYPE.FARM, UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM] + 1);
+		SetAnimalFanceInfo();
 	}
 	
 	private void UpgradeButton()
