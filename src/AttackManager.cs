@@ -312,8 +312,8 @@ public class AttackManager : MonoBehaviour
 	IEnumerator DelayAttackAnimal(AttackInfo pAttack, AnimalInfo pTarget, float delay)
 	{
 		yield return new WaitForSeconds(delay);
-		// An intruder still alive when it arrives makes its target sick.
-		if(m_lpAttack.Contains(pAttack) && null != pTarget)
+		// An intruder still alive when it arrives makes its target sick, unless it has died.
+		if(m_lpAttack.Contains(pAttack) && null != pTarget && AnimalManager.ANIMALSTATE.DIE != pTarget.GetNowState())
 			pTarget.SendMessage("AnimalAttack");
 	}
 	IEnumerator CreateDelayMove()
