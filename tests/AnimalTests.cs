@@ -158,6 +158,19 @@ public class AnimalTests
 	}
 
 	[Fact]
+	public void AnimalInfo_FromTheAnimalPopupAfterADragSellsItAndModesStillSwitch()
+	{
+		Player p = Game.Stage1();
+		p.Do("click RelocationModeButton", "mousedown TYPE1", "tap", "click AnimalInfoOpen");
+		Assert.Null(Game.Find("AnimalPopupUIAnimalInfo0"));
+		Assert.Equal("DUCK", Game.Text("AnimalInfoTitle"));
+		p.Do("click AnimalSellButton", "click ArrangementXButton");
+		Assert.Equal(2, AnimalManager.instance.GetAnimalData().Count);
+		Assert.Equal(MainCameraControl.CONTROLTYPE.CAMERA, MainCameraControl.instance.m_eControlType);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void AnimalInfo_GrownAnimalPastTheDayLimitSellsForATenthOfItsPrice()
 	{
 		Player p = EnterStage1(() =>

@@ -110,6 +110,20 @@ public class HerdTests
 		Assert.All(herd, a => Assert.Equal(AnimalManager.ANIMALSTEP.STEP1, a.m_eNowStep));
 	}
 
+	[Fact]
+	public void Herd_IntrudersDoNotMakeADeadAnimalSick()
+	{
+		Player p = EnterStage1(() =>
+		{
+			PlayerPrefs.SetInt("STAGELEVEL1FirstRun", 1);
+			PlayerPrefs.SetInt("STAGELEVEL1AnimalCount", 1);
+			SaveAnimal(0, 0, 0, new Vector3(0f, 0f, 18f), DateTime.Now.AddDays(-9));
+		});
+		p.Do("wait 40");
+		Assert.NotEmpty(AttackManager.instance.m_lpAttack);
+		Assert.Equal(AnimalManager.ANIMALSTATE.DIE, AnimalManager.instance.GetAnimalData()[0].m_eNowState);
+	}
+
 	// Job 20
 	[Fact]
 	public void MenuBack_SavesTheHerdAndReenteringGivesTheSameHerd()
@@ -125,6 +139,20 @@ public class HerdTests
 		var after = AnimalManager.instance.GetAnimalData().Select(a => a.m_goChild.transform.localPosition).ToList();
 		Assert.Equal(before, after);
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void MenuBack_CoinsSpentInTheMenuSaveNoHerdOverAStage()
+	{
+		Player p = EnterStage1(() =>
+		{
+			PlayerPrefs.SetInt("PlayerXP", 5700);
+			PlayerPrefs.SetInt("PlayerPoint", 2500);
+		});
+		p.Do("click MenuBackButton", "click 02_Stage2", "click StageOpenButton", "click 02_Stage2", "wait 0.5");
+		Assert.Equal(3, AnimalManager.instance.GetAnimalData().Count);
+		p.Do("click MenuBackButton", "click 01_Stage1", "wait 0.5");
+		Assert.Equal(3, AnimalManager.instance.GetAnimalData().Count);
 	}
 
 	[Fact]
