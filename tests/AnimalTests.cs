@@ -8,16 +8,7 @@ using STATE = AnimalManager.ANIMALSTATE;
 public class AnimalTests
 {
 	static AnimalInfo Animal(int i) { return AnimalManager.instance.GetAnimalData()[i]; }
-	static int Coins { get { return PlayerManager.instance.GetPoint(); } }
 	static int XP { get { return PlayerManager.instance.GetXP(); } }
-
-	static Player EnterStage1(Action prefs)
-	{
-		Player p = Game.Start();
-		prefs();
-		p.Do("tap", "click 01_Stage1", "wait 0.5");
-		return p;
-	}
 
 	static string Balloon(string animal)
 	{
@@ -41,10 +32,10 @@ public class AnimalTests
 		Assert.Equal(STATE.GROWINGPREY, a.m_eNowState);
 		Assert.Equal("balloon_feed_001", Balloon("AnimalInfo0"));
 
-		int coins = Coins;
+		int coins = Game.Coins;
 		p.Do("click AnimalInfo0");
 		Assert.Equal(STATE.GROWING, a.m_eNowState);
-		Assert.Equal(coins - 1, Coins);
+		Assert.Equal(coins - 1, Game.Coins);
 
 		p.Do("wait 5.5");
 		Assert.Equal(STATE.GROWINGLOVE, a.m_eNowState);
@@ -70,11 +61,11 @@ public class AnimalTests
 	[Fact]
 	public void Animal_RequestWithoutCoinsShowsTheCoinCheckAndStays()
 	{
-		Player p = EnterStage1(() => PlayerPrefs.SetInt("PlayerPoint", 0));
+		Player p = Game.Stage1(() => PlayerPrefs.SetInt("PlayerPoint", 0));
 		p.Do("wait 5", "click AnimalInfo0");
 		Assert.NotNull(Game.Find("PopupCoinCheckBG(Clone)"));
 		Assert.Equal(STATE.GROWINGPREY, Animal(0).m_eNowState);
-		Assert.Equal(0, Coins);
+		Assert.Equal(0, Game.Coins);
 	}
 
 	[Fact]
@@ -93,7 +84,7 @@ public class AnimalTests
 
 		PlayerManager.instance.m_nPlayerPoint = 100;
 		p.Do("click AnimalInfo0");
-		Assert.Equal(100 - AnimalManager.instance.m_pAnimalData[0].m_nCure, Coins);
+		Assert.Equal(100 - AnimalManager.instance.m_pAnimalData[0].m_nCure, Game.Coins);
 		Assert.Equal(STATE.GROWINGPREY, a.m_eNowState);
 	}
 
@@ -102,16 +93,16 @@ public class AnimalTests
 	public void PlayTimeCoins_ArePaidWithLabelsThatTheButtonSwitchesOff()
 	{
 		Player p = Game.Stage1();
-		int coins = Coins;
+		int coins = Game.Coins;
 		p.Do("wait 10");
-		Assert.Equal(coins + 6, Coins);
+		Assert.Equal(coins + 6, Game.Coins);
 		Assert.Equal(new[] { "+2", "+2", "+2" }, CoinLabels());
 
 		p.Do("click CoinEffectButton");
 		Assert.False(PlayScene.instance.m_pStageInfo.m_bCoinEffectCheck);
 		Assert.Equal("bttn_arrangement_off_001", Game.Find("CoinEffectButton").GetComponent<UISprite>().spriteName);
 		p.Do("wait 10");
-		Assert.Equal(coins + 12, Coins);
+		Assert.Equal(coins + 12, Game.Coins);
 		Assert.Empty(CoinLabels());
 
 		p.Do("click CoinEffectButton");
@@ -122,16 +113,16 @@ public class AnimalTests
 	[Fact]
 	public void PlayTimeCoins_FollowTheCoinUpgradesAndStopInPlacementMode()
 	{
-		Player p = EnterStage1(() =>
+		Player p = Game.Stage1(() =>
 		{
 			PlayerPrefs.SetInt("PlayStage1Upgrade1", 4);	// every 6 s
 			PlayerPrefs.SetInt("PlayStage1Upgrade2", 4);	// x3
 		});
-		int coins = Coins;
+		int coins = Game.Coins;
 		p.Do("wait 6");
-		Assert.Equal(coins + 18, Coins);
+		Assert.Equal(coins + 18, Game.Coins);
 		p.Do("click RelocationModeButton", "wait 7");
-		Assert.Equal(coins + 18, Coins);
+		Assert.Equal(coins + 18, Game.Coins);
 	}
 
 	// Job 13
@@ -146,9 +137,9 @@ public class AnimalTests
 		Assert.Equal("30", Game.Text("AnimalInfoCoin"));
 
 		GameObject sold = Animal(1).gameObject;
-		int coins = Coins;
+		int coins = Game.Coins;
 		p.Do("click AnimalSellButton");
-		Assert.Equal(coins + 30, Coins);
+		Assert.Equal(coins + 30, Game.Coins);
 		Assert.Equal(2, AnimalManager.instance.GetAnimalData().Count);
 		Assert.DoesNotContain(AnimalManager.instance.GetAnimalData(), a => a.name == "AnimalInfo1");
 		Assert.False(sold);
@@ -173,7 +164,7 @@ public class AnimalTests
 	[Fact]
 	public void AnimalInfo_GrownAnimalPastTheDayLimitSellsForATenthOfItsPrice()
 	{
-		Player p = EnterStage1(() =>
+		Player p = Game.Stage1(() =>
 		{
 			string key = "STAGELEVEL1AnimalInfo0";
 			PlayerPrefs.SetInt("STAGELEVEL1FirstRun", 1);
@@ -186,9 +177,9 @@ public class AnimalTests
 		p.Do("click RelocationModeButton", "click AnimalInfo0");
 		Assert.Equal("[ed4036]7[4c4d4f] / 7DAYS", Game.Text("AnimalInfoDay"));
 		Assert.Equal("10", Game.Text("AnimalInfoCoin"));
-		int coins = Coins;
+		int coins = Game.Coins;
 		p.Do("click AnimalSellButton");
-		Assert.Equal(coins + 10, Coins);
+		Assert.Equal(coins + 10, Game.Coins);
 		Assert.Empty(AnimalManager.instance.GetAnimalData());
 	}
 }

@@ -7,17 +7,8 @@ using STATE = AnimalManager.ANIMALSTATE;
 // Jobs 14, 15, 16, 18 and 19: items, intruders, the camera, farm expansion, relocation and the upgrade window.
 public class FieldTests
 {
-	static int Coins { get { return PlayerManager.instance.GetPoint(); } }
 	static int XP { get { return PlayerManager.instance.GetXP(); } }
 	static AnimalInfo Animal(int i) { return AnimalManager.instance.GetAnimalData()[i]; }
-
-	static Player EnterStage1(Action prefs)
-	{
-		Player p = Game.Start();
-		prefs();
-		p.Do("tap", "click 01_Stage1", "wait 0.5");
-		return p;
-	}
 
 	/// <summary>Plays until the named object is on screen (at most the given seconds) and returns it.</summary>
 	static GameObject WaitFor(Player p, string name, float seconds)
@@ -45,12 +36,12 @@ public class FieldTests
 		Assert.NotNull(dung);
 		Assert.NotNull(mushroom);
 
-		int xp = XP, coins = Coins;
+		int xp = XP, coins = Game.Coins;
 		p.Do("mousedown DungItem");
 		Assert.Equal(xp + 10, XP);
 		Assert.False(dung);
 		p.Do("mousedown MushRoomIte");
-		Assert.Equal(coins + 20, Coins);
+		Assert.Equal(coins + 20, Game.Coins);
 		Assert.False(mushroom);
 		Assert.Empty(Engine.Errors);
 	}
@@ -202,7 +193,7 @@ public class FieldTests
 		FarmExpansion icon = PlayScene.instance.m_pExpansionIcon;
 		Assert.Equal(1000, icon.m_nPrice);
 		p.Do("click ExpansionIcon");
-		Assert.Equal(500, Coins);
+		Assert.Equal(500, Game.Coins);
 		Assert.Equal(1, PlayerPrefs.GetInt("PlayStage1Upgrade0"));
 		Assert.Equal(15, AnimalManager.instance.m_nLimitCount);
 		Assert.Equal("3/15", Game.Text("AnimalCount"));
@@ -210,7 +201,7 @@ public class FieldTests
 
 		p.Do("click ExpansionIcon");
 		Assert.NotNull(Game.Find("PopupCoinCheckBG(Clone)"));
-		Assert.Equal(500, Coins);
+		Assert.Equal(500, Game.Coins);
 		Assert.Equal(1, PlayerPrefs.GetInt("PlayStage1Upgrade0"));
 
 		p.Do("click MenuBackButton", "click 01_Stage1", "wait 0.5");
@@ -221,14 +212,14 @@ public class FieldTests
 	[Fact]
 	public void Expansion_LastLevelHidesTheIcon()
 	{
-		Player p = EnterStage1(() =>
+		Player p = Game.Stage1(() =>
 		{
 			PlayerPrefs.SetInt("PlayStage1Upgrade0", 7);
 			PlayerPrefs.SetInt("PlayerPoint", 99000);
 		});
 		Assert.Equal(99000, PlayScene.instance.m_pExpansionIcon.m_nPrice);
 		p.Do("click ExpansionIcon");
-		Assert.Equal(0, Coins);
+		Assert.Equal(0, Game.Coins);
 		Assert.Equal(8, PlayerPrefs.GetInt("PlayStage1Upgrade0"));
 		Assert.Equal(80, AnimalManager.instance.m_nLimitCount);
 		Assert.Null(Game.Find("ExpansionIcon"));

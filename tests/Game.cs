@@ -21,13 +21,17 @@ static class Game
 		return new Player(TextWriter.Null);
 	}
 
-	/// <summary>The duck farm, entered from the menu as a player does, with its default herd.</summary>
-	public static Player Stage1()
+	/// <summary>The duck farm, entered from the menu as a player does; prefs are set before the menu loads.</summary>
+	public static Player Stage1(System.Action prefs = null)
 	{
 		Player p = Start();
+		if (null != prefs)
+			prefs();
 		p.Do("tap", "click 01_Stage1", "wait 0.5");
 		return p;
 	}
+
+	public static int Coins { get { return PlayerManager.instance.GetPoint(); } }
 
 	public static void Do(this Player p, params string[] lines)
 	{

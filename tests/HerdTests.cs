@@ -6,14 +6,6 @@ using Xunit;
 // Jobs 6, 7, 20 and the shop list: the play scene from its upgrades, the herd saved and loaded.
 public class HerdTests
 {
-	static Player EnterStage1(Action prefs)
-	{
-		Player p = Game.Start();
-		prefs();
-		p.Do("tap", "click 01_Stage1", "wait 0.5");
-		return p;
-	}
-
 	static string ActiveFences()
 	{
 		return string.Join(" ", PlayScene.instance.m_goFence.Where(f => f.activeSelf).Select(f => f.name));
@@ -36,7 +28,7 @@ public class HerdTests
 	[Fact]
 	public void PlayScene_FarmLevel3SetsTheSecondFenceLimitAndCamera()
 	{
-		EnterStage1(() => PlayerPrefs.SetInt("PlayStage1Upgrade0", 3));
+		Game.Stage1(() => PlayerPrefs.SetInt("PlayStage1Upgrade0", 3));
 		UpgradeManager um = UpgradeManager.instance;
 		Assert.Equal("Fence2", ActiveFences());
 		Assert.Equal(25, AnimalManager.instance.m_nLimitCount);
@@ -50,7 +42,7 @@ public class HerdTests
 	[Fact]
 	public void PlayScene_UpgradeLevelsAreKeptPerStage()
 	{
-		Player p = EnterStage1(() =>
+		Player p = Game.Stage1(() =>
 		{
 			PlayerPrefs.SetInt("PlayStage1Upgrade0", 8);
 			PlayerPrefs.SetInt("StageOpen2", 1);
@@ -83,7 +75,7 @@ public class HerdTests
 	[Fact]
 	public void Herd_SavedHerdLoadsAndAnimalsPastTheDayLimitAreDead()
 	{
-		Player p = EnterStage1(() =>
+		Player p = Game.Stage1(() =>
 		{
 			PlayerPrefs.SetInt("STAGELEVEL1FirstRun", 1);
 			PlayerPrefs.SetInt("STAGELEVEL1AnimalCount", 3);
@@ -113,7 +105,7 @@ public class HerdTests
 	[Fact]
 	public void Herd_IntrudersDoNotMakeADeadAnimalSick()
 	{
-		Player p = EnterStage1(() =>
+		Player p = Game.Stage1(() =>
 		{
 			PlayerPrefs.SetInt("STAGELEVEL1FirstRun", 1);
 			PlayerPrefs.SetInt("STAGELEVEL1AnimalCount", 1);
@@ -144,7 +136,7 @@ public class HerdTests
 	[Fact]
 	public void MenuBack_CoinsSpentInTheMenuSaveNoHerdOverAStage()
 	{
-		Player p = EnterStage1(() =>
+		Player p = Game.Stage1(() =>
 		{
 			PlayerPrefs.SetInt("PlayerXP", 5700);
 			PlayerPrefs.SetInt("PlayerPoint", 2500);
@@ -174,7 +166,7 @@ public class HerdTests
 	[Fact]
 	public void ShopList_OneEntryPerTypeRebuiltOnEachOpening()
 	{
-		Player p = EnterStage1(() => PlayerPrefs.SetInt("PlayerXP", 100));	// level 2
+		Player p = Game.Stage1(() => PlayerPrefs.SetInt("PlayerXP", 100));	// level 2
 		p.Do("click ShopButton", "click ShopXButton", "click ShopButton", "wait 0.1");
 		Transform grid = PlayScene.instance.m_pShop.m_goGrid.transform;
 		Assert.Equal(5, grid.childCount);

@@ -6,16 +6,7 @@ using Xunit;
 // Jobs 11 and 12: the shop, and placement mode.
 public class ShopPlacementTests
 {
-	static int Coins { get { return PlayerManager.instance.GetPoint(); } }
 	static int Herd { get { return AnimalManager.instance.GetAnimalData().Count; } }
-
-	static Player EnterStage1(Action prefs)
-	{
-		Player p = Game.Start();
-		prefs();
-		p.Do("tap", "click 01_Stage1", "wait 0.5");
-		return p;
-	}
 
 	/// <summary>Where a ray through the middle of the screen meets the ground (y = 0).</summary>
 	static Vector3 GroundAtScreenCentre()
@@ -40,7 +31,7 @@ public class ShopPlacementTests
 	[Fact]
 	public void Shop_ListsTheStageAnimalsByPlayerLevel()
 	{
-		Player p = EnterStage1(() => PlayerPrefs.SetInt("PlayerXP", 100));	// level 2
+		Player p = Game.Stage1(() => PlayerPrefs.SetInt("PlayerXP", 100));	// level 2
 		p.Do("click ShopButton");
 		Assert.NotNull(Game.Find("Shop"));
 		Assert.Null(Game.Find("ShopButton"));
@@ -66,7 +57,7 @@ public class ShopPlacementTests
 	{
 		Player p = Game.Stage1();
 		p.Do("click ShopButton", "click ShopTYPE1");
-		Assert.Equal(1400, Coins);
+		Assert.Equal(1400, Game.Coins);
 		Assert.Equal(4, Herd);
 		Assert.Equal(AnimalManager.ANIMALTYPE.TYPE1, AnimalManager.instance.AddLastNaimalInfo().m_eNowType);
 		Assert.NotNull(Game.Find("DisposeUIAnimalInfo31Add"));
@@ -82,21 +73,21 @@ public class ShopPlacementTests
 		for (int i = 0; i < 7; i++)
 			p.Do("click ShopButton", "click ShopTYPE1", "click DisposeOK");
 		Assert.Equal(10, Herd);
-		Assert.Equal(800, Coins);
+		Assert.Equal(800, Game.Coins);
 		p.Do("click ShopButton", "click ShopTYPE1");
 		Assert.NotNull(Game.Find("PopupFramFullBG(Clone)"));
 		Assert.Equal(10, Herd);
-		Assert.Equal(800, Coins);
+		Assert.Equal(800, Game.Coins);
 	}
 
 	[Fact]
 	public void Shop_TooFewCoinsShowsTheCoinCheckAndBuysNothing()
 	{
-		Player p = EnterStage1(() => PlayerPrefs.SetInt("PlayerPoint", 99));
+		Player p = Game.Stage1(() => PlayerPrefs.SetInt("PlayerPoint", 99));
 		p.Do("click ShopButton", "click ShopTYPE1");
 		Assert.NotNull(Game.Find("PopupCoinCheckBG(Clone)"));
 		Assert.Equal(3, Herd);
-		Assert.Equal(99, Coins);
+		Assert.Equal(99, Game.Coins);
 	}
 
 	// Job 12
@@ -111,7 +102,7 @@ public class ShopPlacementTests
 		Assert.Null(bought.m_pDisposeUI);
 		Assert.Null(Game.Find("DisposeUIAnimalInfo31Add"));
 		Assert.Equal(4, Herd);
-		Assert.Equal(1400, Coins);
+		Assert.Equal(1400, Game.Coins);
 		Assert.Equal(spot, bought.m_goChild.transform.position);
 		Assert.Empty(Engine.Errors);
 	}
@@ -123,16 +114,16 @@ public class ShopPlacementTests
 		p.Do("click ShopButton", "click ShopTYPE1");
 		GameObject bought = AnimalManager.instance.AddLastNaimalInfo().gameObject;
 		p.Do("click DisposeCancel");
-		Assert.Equal(1500, Coins);
+		Assert.Equal(1500, Game.Coins);
 		Assert.Equal(3, Herd);
 		Assert.False(bought);
 		Assert.Null(Game.Find("DisposeUIAnimalInfo31Add"));
 
 		// the mode switch cancels a pending placement the same way
 		p.Do("click ShopButton", "click ShopTYPE1");
-		Assert.Equal(1400, Coins);
+		Assert.Equal(1400, Game.Coins);
 		p.Do("click TempUI");
-		Assert.Equal(1500, Coins);
+		Assert.Equal(1500, Game.Coins);
 		Assert.Equal(3, Herd);
 	}
 
@@ -156,7 +147,7 @@ public class ShopPlacementTests
 		Assert.Equal(home, a.m_goChild.transform.localPosition);
 		Assert.Null(Game.Find("DisposeUIAnimalInfo0"));
 		Assert.Equal(3, Herd);
-		Assert.Equal(1500, Coins);
+		Assert.Equal(1500, Game.Coins);
 	}
 
 	[Fact]
