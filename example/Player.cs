@@ -1,6 +1,6 @@
 // The start: the player's side - typed commands, one a line, turned into what a finger does on the
-// device (NGUI's OnPress/OnClick/OnDrag messages, OnMouseDown on a 3D collider, mouse and keys for the
-// next frames). Public for the tests: new Player(writer).Execute("click ShopButton").
+// device (NGUI's OnPress/OnClick/OnDrag messages, OnMouseDown on a 3D collider, mouse, touches and keys
+// for the next frames). Public for the tests: new Player(writer).Execute("click ShopButton").
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,6 +14,9 @@ public class Player
 
 	/// <summary>Length of one frame in seconds.</summary>
 	public float FrameTime = 0.05f;
+
+	// The fingers on the screen since the last touch command (screen pixels, origin bottom left).
+	Vector2[] fingers = new Vector2[0];
 
 	public Player(TextWriter output)
 	{
@@ -69,10 +72,20 @@ public class Player
 			Send(go, "OnMouseDown", null);
 			break;
 		case "tap":
-			Vector3 centre = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f);
-			Engine.MouseDown(centre);
+			float[] at = Numbers(arg);
+			if (null == at || (at.Length != 0 && at.Length != 2))
+				return Error("tap needs X Y, or nothing for the middle of the screen");
+			Vector3 point = at.Length == 2 ? new Vector3(at[0], at[1], 0f) : new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f);
+			Engine.MouseDown(point);
+			Engine.GuiClick(new Vector2(point.x, Screen.height - point.y));
 			Engine.Step(FrameTime);
-			Engine.MouseUp(centre);
+			Engine.MouseUp(point);
+			break;
+		case "touch":
+			float[] xy = Numbers(arg);
+			if (null == xy || (xy.Length != 0 && xy.Length != 2 && xy.Length != 4))
+				return Error("touch needs X Y, X Y X2 Y2, or nothing to lift the fingers");
+			Engine.SetTouches(Fingers(xy));
 			break;
 		case "key":
 			KeyCode key;
@@ -87,7 +100,7 @@ public class Player
 			Engine.Quit();
 			return false;
 		default:
-			return Error("unknown command '" + command + "' (wait, click, press, release, drag, mousedown, tap, key, show, quit)");
+			return Error("unknown command '" + command + "' (wait, click, press, release, drag, mousedown, tap, touch, key, show, quit)");
 		}
 		Engine.Step(FrameTime);
 		return !Engine.QuitRequested;
@@ -97,6 +110,45 @@ public class Player
 	{
 		output.WriteLine("? " + message);
 		return !Engine.QuitRequested;
+	}
+
+	static string F(float f)
+	{
+		return f.ToString("F1", CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>The numbers of the argument, or null if one is not a number.</summary>
+	static float[] Numbers(string arg)
+	{
+		string[] parts = arg.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		float[] values = new float[parts.Length];
+		for (int i = 0; i < parts.Length; i++)
+			if (!float.TryParse(parts[i], NumberStyles.Float, CultureInfo.InvariantCulture, out values[i]))
+				return null;
+		return values;
+	}
+
+	/// <summary>The touches of one frame: a finger that was not down begins, one that was moves by its delta
+	/// from its last position; no points lift the fingers where they were.</summary>
+	Touch[] Fingers(float[] xy)
+	{
+		Touch[] touches;
+		if (xy.Length == 0)
+		{
+			touches = new Touch[fingers.Length];
+			for (int i = 0; i < fingers.Length; i++)
+				touches[i] = new Touch(i, fingers[i], new Vector2(0f, 0f), TouchPhase.Ended);
+			fingers = new Vector2[0];
+			return touches;
+		}
+		touches = new Touch[xy.Length / 2];
+		for (int i = 0; i < touches.Length; i++)
+		{
+			Vector2 p = new Vector2(xy[2 * i], xy[2 * i + 1]);
+			touches[i] = i < fingers.Length ? new Touch(i, p, p - fingers[i], TouchPhase.Moved) : new Touch(i, p, new Vector2(0f, 0f), TouchPhase.Began);
+		}
+		fingers = Array.ConvertAll(touches, t => t.position);
+		return touches;
 	}
 
 	GameObject Target(string path, params string[] methods)
@@ -165,7 +217,7 @@ public class Player
 		return new Vector3(p.x, p.y, 0f);
 	}
 
-	/// <summary>The loaded level; coins, level and XP; every active label and sprite; the herd;
+	/// <summary>The loaded level; coins, level and XP; every active label and sprite; the camera; the herd;
 	/// the items and intruders there are to tap; the open popup.</summary>
 	public void Show()
 	{
@@ -191,6 +243,10 @@ public class Player
 			if (null != go.GetComponent<PopupDestory>())
 				popups.Add(go.name);
 		}
+		SmoothFollow cam = null != MainCameraControl.instance ? MainCameraControl.instance.GetComponent<SmoothFollow>() : null;
+		if (null != cam && null != cam.target)
+			output.WriteLine("camera: target " + cam.target.position + "  distance " + F(cam.GetDistance()) + "  turn " + F(cam.rotationY)
+				+ "  tilt " + F((float)typeof(SmoothFollow).GetField("angle", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(cam)));
 		AnimalManager am = AnimalManager.instance;
 		if (null != am && null != am.GetAnimalData())
 			foreach (AnimalInfo a in am.GetAnimalData())

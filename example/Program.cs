@@ -1,8 +1,8 @@
 // The start (example/): does the Unity player's part for the farm game and no more. It builds, in code,
 // the scenes and prefabs the scripts name (Scenes), runs the frame loop and takes typed commands, one a
 // line, from stdin - keyboard or a piped file (Player):
-//   wait SECONDS | click NAME | press NAME | release NAME | drag NAME | mousedown NAME | tap | key escape
-//   | show | quit        (NAME may be a path "parent/name"; lines starting with # are comments)
+//   wait SECONDS | click NAME | press NAME | release NAME | drag NAME | mousedown NAME | tap | touch [X Y [X2 Y2]]
+//   | key escape | show | quit        (NAME may be a path "parent/name"; lines starting with # are comments)
 // Options: --fresh (forget saved progress first), --prefs FILE (default ./playerprefs.txt), --seed N.
 // PlayerPrefs (coins, XP, options, herds, upgrades) live in the prefs file, so a restart keeps progress.
 using System;

@@ -18,12 +18,6 @@ public class FieldTests
 		return Game.Find(name);
 	}
 
-	static void Touches(params Touch[] touches)
-	{
-		Engine.SetTouches(touches);
-		Engine.Step(0.05f);
-	}
-
 	// Job 14
 	[Fact]
 	public void Items_DungGivesXPAndMushroomGivesCoins()
@@ -131,24 +125,18 @@ public class FieldTests
 		Player p = Game.Stage1();
 		SmoothFollow cam = PlayScene.instance.m_pCamera;
 		Vector3 target = cam.target.position, eye = cam.transform.position;
-		Touches(new Touch(0, new Vector2(600, 360), new Vector2(0, 0), TouchPhase.Began));
-		Touches(new Touch(0, new Vector2(700, 360), new Vector2(100, 0), TouchPhase.Moved));
-		Touches(new Touch(0, new Vector2(700, 360), new Vector2(0, 0), TouchPhase.Ended));
+		p.Do("touch 600 360", "touch 700 360", "touch");
 		Assert.Equal(target.x - 4f, cam.target.position.x, 3);	// 100 px * 0.04 against the finger
 		Assert.Equal(eye.x - 4f, cam.transform.position.x, 3);
 
 		p.Do("wait 1");
 		float distance = cam.GetDistance();
-		Touches(new Touch(0, new Vector2(500, 360), new Vector2(-5, 0), TouchPhase.Moved),
-			new Touch(1, new Vector2(780, 360), new Vector2(5, 0), TouchPhase.Moved));
-		p.Do("wait 0.5");
+		p.Do("touch 505 360 775 360", "touch 500 360 780 360", "wait 0.5", "touch");
 		Assert.Equal(distance - 4.5f, cam.GetDistance(), 3);
 
 		Assert.Equal(0f, cam.rotationY);
 		float yaw = cam.transform.eulerAngles.y;
-		Touches(new Touch(0, new Vector2(540, 360), new Vector2(0, 10), TouchPhase.Moved),
-			new Touch(1, new Vector2(740, 360), new Vector2(0, -10), TouchPhase.Moved));
-		p.Do("wait 0.5");
+		p.Do("touch 540 350 740 370", "touch 540 360 740 360", "wait 0.5", "touch");
 		Assert.NotEqual(0f, cam.rotationY);
 		Assert.NotEqual(yaw, cam.transform.eulerAngles.y, 1);
 	}
@@ -158,15 +146,12 @@ public class FieldTests
 	{
 		Player p = Game.Stage1();
 		SmoothFollow cam = PlayScene.instance.m_pCamera;
-		Touches(new Touch(0, new Vector2(0, 360), new Vector2(0, 0), TouchPhase.Began));
-		for (int i = 1; i <= 20; i++)
-			Touches(new Touch(0, new Vector2(-1000 * i, 360), new Vector2(-1000, 0), TouchPhase.Moved));
+		p.Do("touch 0 360", "touch -20000 360", "touch");
 		Assert.Equal(250f, cam.target.position.x, 3);
 
 		p.Do("click ShopButton");
 		Vector3 target = cam.target.position;
-		Touches(new Touch(0, new Vector2(0, 360), new Vector2(0, 0), TouchPhase.Began));
-		Touches(new Touch(0, new Vector2(500, 360), new Vector2(500, 0), TouchPhase.Moved));
+		p.Do("touch 0 360", "touch 500 360", "touch");
 		Assert.Equal(target, cam.target.position);
 	}
 
