@@ -1,20 +1,11 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
 // Job 21: the NG immediate-mode GUI library, drawn from a component's OnGUI as a game would.
 public class NGGuiTests
 {
-	class NGHost : MonoBehaviour
-	{
-		public NGElement root;
-		void OnGUI() { root.Draw(); }
-	}
-
-	static void Draw(NGElement root)
-	{
-		new GameObject("NGHost").AddComponent<NGHost>().root = root;
-	}
-
 	[Fact]
 	public void Layout_PlacesRectsByAnchorInsideTheParent()
 	{
@@ -25,58 +16,31 @@ public class NGGuiTests
 	}
 
 	[Fact]
-	public void Element_ChildIsLaidOutInDesignUnitsInsideItsParent()
+	public void Example_OnlyTheEnabledButtonAndTheEditAnswerTapsInsideTheirScaledRects()
 	{
-		Screen.width = 1920;
+		Engine.Reset();
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
 		try
 		{
-			Assert.Equal(1.5f, NGG.GetRatio());
-			// The root lays out against the screen in design units: 1920 / 1.5 = 1280 wide.
-			NGElement root = new NGElement(NG.NGGUI.LAYOUT.LayoutRT, new Rect(0, 0, 200, 100));
-			NGElement child = root.Add(new NGElement(NG.NGGUI.LAYOUT.LayoutCB, new Rect(0, 0, 50, 20)));
-			Assert.Equal(new Rect(1080, 0, 200, 100), root.GetPosition());
-			Assert.Equal(new Rect(1155, 80, 50, 20), child.GetPosition());
+			NGExample.Register();
+			Engine.LoadLevelNow(NGExample.Level);
+			// Inside the button, inside its unscaled design rect only, on the disabled button (the
+			// middle), on the edit field.
+			new Player(TextWriter.Null).Do("tap 960 720", "tap 450 870", "tap", "tap 960 360");
 		}
-		finally { Screen.width = 1280; }
-	}
-
-	[Fact]
-	public void Button_CallsItsFunctionOnlyForAClickInsideItsScaledAreaWhileEnabled()
-	{
-		Engine.Reset();
-		Screen.width = 1920;
-		try
+		finally
 		{
-			int clicks = 0;
-			NGButton button = new NGButton(NG.NGGUI.LAYOUT.LayoutLT, new Rect(100, 100, 200, 50), null, e => clicks++);
-			Draw(button);
-			Engine.GuiClick(new Vector2(140, 140));	// design (93, 93): inside only if unscaled
-			Engine.Step(0.05f);
-			Assert.Equal(0, clicks);
-			Engine.GuiClick(new Vector2(300, 200));	// design (200, 133)
-			Engine.Step(0.05f);
-			Assert.Equal(1, clicks);
-			button.Enable(false);
-			Engine.GuiClick(new Vector2(300, 200));
-			Engine.Step(0.05f);
-			Assert.Equal(1, clicks);
+			Console.SetOut(console);
+			Screen.width = 1280;
+			Screen.height = 720;
+			Engine.Reset();
 		}
-		finally { Screen.width = 1280; Engine.Reset(); }
-	}
-
-	[Fact]
-	public void Edit_TapOnItsBackgroundCallsItsFunctionAndKeepsItsText()
-	{
-		Engine.Reset();
-		NGElement tapped = null;
-		NGEdit edit = new NGEdit(NG.NGGUI.LAYOUT.LayoutLT, new Rect(0, 0, 300, 60), "Test/EditBG", "secret", new GUIStyle(), e => tapped = e, true);
-		Draw(edit);
-		Engine.GuiClick(new Vector2(10, 10));
-		Engine.Step(0.05f);
-		Assert.Same(edit, tapped);
-		edit.ChangeText("other");
-		Assert.Equal("other", edit.GetText());
-		Engine.Reset();
+		Assert.Equal(new[] {
+			"Button tapped, drawn at (x:660.0, y:300.0, width:600.0, height:120.0)",
+			"PasswordEdit tapped, drawn at (x:660.0, y:660.0, width:600.0, height:120.0)" },
+			log.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries));
 	}
 
 	[Fact]
