@@ -308,7 +308,6 @@ namespace UnityEngine
 			Input.pending.held[0] = false;
 			Input.pending.mouse = screenPos;
 		}
-		public static void MouseMove(Vector3 screenPos) { Input.pending.mouse = screenPos; }
 		public static void KeyDown(KeyCode k) { Input.pending.keys.Add(k); }
 		public static void SetTouches(params Touch[] touches) { Input.pending.touches = touches ?? new Touch[0]; }
 		/// <summary>A click at a point in GUI coordinates (origin top left) for the next frame's OnGUI.</summary>

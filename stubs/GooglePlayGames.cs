@@ -44,9 +44,9 @@ namespace UnityEngine
 
 namespace GooglePlayGames.BasicApi
 {
+	// GPGSMng names this namespace; it calls nothing in it.
 	public class PlayGamesClientConfiguration
 	{
-		public static readonly PlayGamesClientConfiguration DefaultConfiguration = new PlayGamesClientConfiguration();
 	}
 }
 
@@ -59,7 +59,6 @@ namespace GooglePlayGames
 
 		/// <summary>For tests: when set, Authenticate succeeds as this user. Null (no account) by default.</summary>
 		public static string TestAccountName;
-		public static bool DebugLogEnabled;
 
 		public static PlayGamesPlatform Instance { get { return instance; } }
 		public ILocalUser localUser { get { return user; } }

@@ -12,11 +12,6 @@ namespace UnityEngine
 		public string playedState;
 
 		public void SetInteger(string name, int value) { integers[name] = value; }
-		public int GetInteger(string name)
-		{
-			int v;
-			return integers.TryGetValue(name, out v) ? v : 0;
-		}
 		public void Play(string stateName) { playedState = stateName; }
 	}
 
@@ -31,16 +26,10 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
-		public bool mute, loop;
 		public int PlayCount;
 		public AudioClip lastPlayed;
-		bool playing;
-
-		public bool isPlaying { get { return playing; } }
 		public void Play()
 		{
-			playing = true;
 			PlayCount++;
 			lastPlayed = clip;
 		}
@@ -49,7 +38,6 @@ namespace UnityEngine
 			PlayCount++;
 			lastPlayed = oneShot;
 		}
-		public void Stop() { playing = false; }
 	}
 
 	public class GUIText : Behaviour

@@ -58,7 +58,6 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get { return current.mouse; } }
 		public static bool GetMouseButtonDown(int button) { return current.down[button]; }
-		public static bool GetMouseButton(int button) { return current.held[button] || current.down[button]; }
 		public static bool GetMouseButtonUp(int button) { return current.up[button]; }
 		public static bool GetKeyDown(KeyCode key) { return current.keys.Contains(key); }
 		public static int touchCount { get { return current.touches.Length; } }
