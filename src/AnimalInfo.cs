@@ -804,7 +804,8 @@ public class AnimalInfo : MonoBehaviour {
 			GetStatePoint();
 		}
 
-		if(null == m_pAnimator)
+		// Leaving CURE restores the request from before the sickness even without an animator.
+		if(null == m_pAnimator && m_eOldState != AnimalManager.ANIMALSTATE.CURE)
 		{
 			return ;
 		}
@@ -1194,6 +1195,14 @@ public class AnimalInfo : MonoBehaviour {
 
 						string sName = AnimalManager.instance.m_pAnimalData[(int)m_eNowType].m_sAnimalName;
 						int nPrice = AnimalManager.instance.m_pAnimalData[(int)m_eNowType].m_nSellProcessing[(int)m_eNowStep];
+						// A grown animal past the age limit sells for a tenth of its buy price, as in SetAnimalInfoPopup.
+						if(tDay.Days > AnimalManager.instance.m_nLimitDay)
+						{
+							if(m_eNowStep == AnimalManager.ANIMALSTEP.STEP5)
+							{
+								nPrice = (int)(AnimalManager.instance.m_pAnimalData[(int)m_eNowType].m_nBuy * 0.1f);
+							}
+						}
 						pInfo.SetPopup(sName, (int)tDay.TotalDays, AnimalManager.instance.m_nLimitDay, nPrice, name);
 					}
 					else
@@ -1338,17 +1347,24 @@ public class AnimalInfo : MonoBehaviour {
 			
 			m_goChild.transform.eulerAngles = vPrevEuler;
 			
-			TweenRotation info = m_goChild.gameObject.AddComponent<TweenRotation>();
+			// The model's tweens are made on its first walk and restarted on later ones.
+			TweenRotation info = m_goChild.GetComponent<TweenRotation>();
+			if(null == info)
+				info = m_goChild.gameObject.AddComponent<TweenRotation>();
 			info.from = m_goChild.transform.eulerAngles;
 			info.to = new Vector3(0, fAngle, 0);
 			info.duration = 0.5f;
+			info.ResetToBeginning();
 			info.Play(true);
 			
-			TweenPosition posInfo = m_goChild.gameObject.AddComponent<TweenPosition>();
+			TweenPosition posInfo = m_goChild.GetComponent<TweenPosition>();
+			if(null == posInfo)
+				posInfo = m_goChild.gameObject.AddComponent<TweenPosition>();
 			posInfo.from = m_goChild.transform.localPosition;
 			posInfo.to = vPos;
 			posInfo.delay = 0.5f;
 			posInfo.duration = 1.5f;
+			posInfo.ResetToBeginning();
 			posInfo.Play(true);
 		}
 		
@@ -1498,11 +1514,11 @@ public class AnimalInfo : MonoBehaviour {
 		else if(m_goChild.transform.localPosition.z >= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[1].z)
 		{
 			nType = 2;
-			if(m_goChild.transform.localPosition.z <= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[0].x)
+			if(m_goChild.transform.localPosition.x <= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[0].x)
 			{
 				nType = 2;
 			}
-			else if(m_goChild.transform.localPosition.z >= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[1].x)
+			else if(m_goChild.transform.localPosition.x >= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[1].x)
 			{
 				nType = 3;
 			}

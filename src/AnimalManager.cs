@@ -497,6 +497,7 @@ public class AnimalManager : MonoBehaviour
                         // The animal being placed is always the last one appended by AddAnimal, so
                         // the last entry is removed here rather than entry i.
                         GetSelectAnimalInfo(m_lpAnimal.Count - 1).DeleteAnimalUI();
+                        Destroy(GetSelectAnimalInfo(m_lpAnimal.Count - 1).m_pInfoIcon.gameObject);
                         Destroy(GetSelectAnimalInfo(m_lpAnimal.Count - 1).gameObject);
                         m_lpAnimal.Remove(GetSelectAnimalInfo(m_lpAnimal.Count - 1));
                     }

@@ -124,8 +124,8 @@ public class AttackManager : MonoBehaviour
 			else
 			{
 				Soundmanager.instance.EffectSoundPlay(Soundmanager.EFFECTSOUND.ATTACKWARNING);
-				m_goAttackIcon.SetActive(true);
 			}
+			m_goAttackIcon.SetActive(true);
 			StartCoroutine(DelayCreateAttack());
 		}
 	}
@@ -231,7 +231,7 @@ public class AttackManager : MonoBehaviour
 			return;
 		}
 		// Retries every second while there is no animal data, rather than giving up on the move.
-		if(null == AnimalManager.instance.GetAnimalData()[0])
+		if(null == AnimalManager.instance.GetAnimalData())
 		{
 			StartCoroutine(DelayMove(1f));
 			return;
@@ -275,20 +275,27 @@ public class AttackManager : MonoBehaviour
 				float y = m_lpAttack [i].transform.eulerAngles.y;
 				m_lpAttack [i].transform.eulerAngles = vEulerAngles;
 
-				TweenRotation tr = m_lpAttack[i].gameObject.AddComponent<TweenRotation>();
+				// Each attacker's tweens are made on its first move and restarted on later ones.
+				TweenRotation tr = m_lpAttack[i].GetComponent<TweenRotation>();
+				if(null == tr)
+					tr = m_lpAttack[i].gameObject.AddComponent<TweenRotation>();
 				tr.from = m_lpAttack[i].transform.eulerAngles;
 				tr.to = new Vector3(0, y, 0);
 				tr.duration = 1f;
 				m_lpAttack[i].AniMove();
+				tr.ResetToBeginning();
 				tr.Play(true);
 				m_lpAttack[i].SetAnimatorType(AttackInfo.ANIMATORTYPE.IdleWalk);
-				TweenPosition tp = m_lpAttack[i].gameObject.AddComponent<TweenPosition>();
+				TweenPosition tp = m_lpAttack[i].GetComponent<TweenPosition>();
+				if(null == tp)
+					tp = m_lpAttack[i].gameObject.AddComponent<TweenPosition>();
 				tp.from = m_lpAttack[i].transform.localPosition;
 				tp.to = vListLocalPosition[i];
 				// Movement starts after the 1 s turn has finished, then takes 3 s to reach the
 				// animal's local position.
 				tp.delay = 1f;
 				tp.duration = 3f;
+				tp.ResetToBeginning();
 				tp.Play(true);
 				StartCoroutine(DelayAttackAnimal(m_lpAttack[i], lpTarget[i], tp.delay + tp.duration));
 				GameObject goEffect = Instantiate(EffectManager.instance.GetEffectType(EffectManager.EFFECTTYPE.ATTACKMOVE)) as GameObject;
@@ -402,8 +409,8 @@ public class AttackManager : MonoBehaviour
 	public void AlertIconClick()
 	{
 		Debug.Log ("AlertIconClick()");
-		// Forwards the tap to every live attacker.
-		for (int i = 0; i < m_lpAttack.Count; i++)
+		// Forwards the tap to every live attacker, from the last, since one that dies leaves the list.
+		for (int i = m_lpAttack.Count - 1; i >= 0; i--)
 		{
 			m_lpAttack [i].AttackIconCLick ();
 		}

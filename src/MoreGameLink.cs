@@ -19,10 +19,10 @@ public class MoreGameLink : MonoBehaviour
 	}
 
     /// <summary>
-    /// This always opens the Android URL on every platform; the iOS URL is stored but never read.
+    /// Opens the iOS URL on an iOS device and the Android URL elsewhere.
     /// </summary>
     void OnClick()
     {
-        Application.OpenURL(m_sAndroidURL);
+        Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? m_sIOSURL : m_sAndroidURL);
     }
 }

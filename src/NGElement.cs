@@ -19,7 +19,7 @@ public class NGElement
 
     public NGElement()
     {
-        
+        childs = new List<NGElement>();
     }
 
     public NGElement(NG.NGGUI.LAYOUT layout, Rect rect, string textureName = null, bool debug = false)

@@ -54,6 +54,7 @@ public class PlayScene : MonoBehaviour
 		if(_instance)
 		{
 			DestroyImmediate(this.gameObject);
+			return;
 		}
 		else
 		{

@@ -29,9 +29,9 @@ public class PlayerInfoPopup : MonoBehaviour
     {
         if (null != PlayerManager.instance)
         {
-            // Target XP is read from m_nPlayerXPInfo at the current level index, so that table
-            // needs an entry for every reachable level or this throws.
-            SetValue(PlayerManager.instance.m_nLevel, PlayerManager.instance.m_nPlayerLevelXP, PlayerManager.instance.m_nPlayerXPInfo[PlayerManager.instance.m_nLevel]);
+            // Target XP is read from m_nPlayerXPInfo at the current level index; past the last
+            // threshold the level equals the table length and the last entry is shown.
+            SetValue(PlayerManager.instance.m_nLevel, PlayerManager.instance.m_nPlayerLevelXP, PlayerManager.instance.m_nPlayerXPInfo[Mathf.Min(PlayerManager.instance.m_nLevel, PlayerManager.instance.m_nPlayerXPInfo.Length - 1)]);
         }
         else
         {

@@ -405,13 +405,11 @@ public class PopupDestory : MonoBehaviour
         if (null != PlayScene.instance)
         {
             PlayScene.instance.PopupDestory();
+            PlayScene.instance.SetShopActive(true);
         }
         else
         {
             Debug.Log("PlayScene.instance : NULL");
         }
-
-        // This runs even when PlayScene was null above.
-        PlayScene.instance.SetShopActive(true);
     }
 }

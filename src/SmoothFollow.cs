@@ -126,7 +126,7 @@ public class SmoothFollow : MonoBehaviour
 
 	public void Rotate(float x, float y)
 	{
-		rotationY = y;
+		rotationY = x;
         angle += y;
 	}
 

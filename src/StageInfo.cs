@@ -140,6 +140,14 @@ public class StageInfo : MonoBehaviour
 	void ClickArrangeXButton()
 	{
 		SetCameraMode(MainCameraControl.CONTROLTYPE.CAMERA);
+		if (null != ItemManager.instance)
+		{
+			ItemManager.instance.ItemsActive(true);
+		}
+		if (null != AnimalManager.instance)
+		{
+			AnimalManager.instance.SetAnimalUI(true);
+		}
 	}
 
 	/// <summary>

@@ -35,6 +35,7 @@ public class TempUI : MonoBehaviour {
 		if(true == _instance)
 		{
 			DestroyImmediate(gameObject);
+			return;
 		}
 		else
 		{

@@ -21,6 +21,9 @@ namespace UnityEngine
 		/// <summary>Set by Application.Quit or Engine.Quit; the host ends its loop when it sees it.</summary>
 		public static bool QuitRequested { get; set; }
 
+		/// <summary>The device the player runs on, for Application.platform: Android after Reset.</summary>
+		public static RuntimePlatform Platform { get; set; }
+
 		/// <summary>Every Debug.LogError message (and logged exception) since the last Reset.</summary>
 		public static readonly List<string> Errors = new List<string>();
 
@@ -352,6 +355,7 @@ namespace UnityEngine
 			Time.timeScale = 1f;
 			Application.levelName = "";
 			QuitRequested = false;
+			Platform = RuntimePlatform.Android;
 			Errors.Clear();
 		}
 	}

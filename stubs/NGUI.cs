@@ -91,6 +91,13 @@ public abstract class UITweener : MonoBehaviour
 	float factor, waited;
 	bool forward = true;
 
+	/// <summary>Back to the start of the delay, at the factor the current direction starts from.</summary>
+	public void ResetToBeginning()
+	{
+		factor = forward ? 0f : 1f;
+		waited = 0f;
+	}
+
 	public void Play(bool forward)
 	{
 		this.forward = forward;

@@ -83,11 +83,15 @@ namespace UnityEngine
 		public static int height { get; set; } = 720;
 	}
 
+	/// <summary>The devices the scripts ask Application.platform about.</summary>
+	public enum RuntimePlatform { Android, IPhonePlayer }
+
 	public static class Application
 	{
 		internal static string levelName = "";
 
 		public static string loadedLevelName { get { return levelName; } }
+		public static RuntimePlatform platform { get { return Engine.Platform; } }
 
 		/// <summary>Takes effect at the end of the frame.</summary>
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }

@@ -88,6 +88,30 @@ public class AnimalTests
 		Assert.Equal(STATE.GROWINGPREY, a.m_eNowState);
 	}
 
+	[Fact]
+	public void Animal_CuredWhileWaitingWithoutAnAnimatorAsksAgain()
+	{
+		Player p = Game.Stage1();
+		AnimalInfo a = Animal(0);
+		Assert.Equal(STATE.GROWING, a.m_eNowState);
+		a.SetState(STATE.CURE);	// as an intruder does
+		UnityEngine.Object.DestroyImmediate(a.m_goChild.GetComponent<Animator>());
+		p.Do("click AnimalInfo0");
+		Assert.Equal(STATE.GROWING, a.m_eNowState);
+		p.Do("wait 5.5");
+		Assert.Equal(STATE.GROWINGPREY, a.m_eNowState);
+	}
+
+	[Fact]
+	public void Animal_WalksRestartTheModelsOwnTweens()
+	{
+		Player p = Game.Stage1();
+		p.Do("wait 60");
+		GameObject[] models = AnimalManager.instance.GetAnimalData().Select(a => a.m_goChild).ToArray();
+		Assert.Contains(models, m => m.GetComponent<TweenPosition>());
+		Assert.All(models, m => Assert.True(m.GetComponents<TweenPosition>().Length <= 1 && m.GetComponents<TweenRotation>().Length <= 1));
+	}
+
 	// Job 9
 	[Fact]
 	public void PlayTimeCoins_ArePaidWithLabelsThatTheButtonSwitchesOff()
@@ -176,6 +200,8 @@ public class AnimalTests
 		Assert.Equal(STATE.DIE, Animal(0).m_eNowState);
 		p.Do("click RelocationModeButton", "click AnimalInfo0");
 		Assert.Equal("[ed4036]7[4c4d4f] / 7DAYS", Game.Text("AnimalInfoDay"));
+		Assert.Equal("10", Game.Text("AnimalInfoCoin"));
+		p.Do("click CloseButton", "mousedown TYPE1", "tap", "click AnimalInfoOpen");	// the animal popup's way
 		Assert.Equal("10", Game.Text("AnimalInfoCoin"));
 		int coins = Game.Coins;
 		p.Do("click AnimalSellButton");

@@ -16,6 +16,15 @@ public class NGGuiTests
 	}
 
 	[Fact]
+	public void Element_BuiltWithoutArgumentsTakesAChildAndDraws()
+	{
+		NGButton button = new NGButton();
+		NGElement child = button.Add(new NGButton());
+		button.Draw();
+		Assert.Same(child, button.childs[0]);
+	}
+
+	[Fact]
 	public void Example_OnlyTheEnabledButtonAndTheEditAnswerTapsInsideTheirScaledRects()
 	{
 		Engine.Reset();

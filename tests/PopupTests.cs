@@ -52,6 +52,18 @@ public class PopupTests
 		Assert.Empty(Engine.Errors);
 	}
 
+	[Fact]
+	public void Level_PastTheLastThresholdThePlayerInfoShowsTheLastCost()
+	{
+		Player p = Game.Start();
+		p.Do("tap");
+		int[] costs = Pm.m_nPlayerXPInfo;
+		Pm.SetXP(costs.Sum() + 50 - Pm.GetXP());
+		p.Do("click PlayerInfoButton");
+		Assert.Equal(costs.Length.ToString(), Game.Text("PlayerInfoLevel"));
+		Assert.Equal("50/" + costs[costs.Length - 1], Game.Text("PlayerInfoExp"));
+	}
+
 	// Job 17
 	[Fact]
 	public void Popups_OneAtATimeAndTheCloseButtonClosesIt()
@@ -117,8 +129,14 @@ public class PopupTests
 		TextWriter console = Console.Out;
 		StringWriter printed = new StringWriter();
 		Console.SetOut(printed);
-		try { p.Do("click MoreGameLink1"); }
+		try
+		{
+			p.Do("click MoreGameLink1");
+			Engine.Platform = RuntimePlatform.IPhonePlayer;
+			p.Do("click MoreGameLink2");
+		}
 		finally { Console.SetOut(console); }
 		Assert.Contains("OpenURL: " + urls[0], printed.ToString());
+		Assert.Contains("OpenURL: " + popup.m_pLink[1].m_sIOSURL, printed.ToString());
 	}
 }

@@ -177,5 +177,10 @@ public class ShopPlacementTests
 		Assert.NotNull(Game.Find("DungItem"));
 		Assert.NotNull(Game.Find("MushRoomIte"));
 		Assert.Equal("balloon_feed_001", Marker("AnimalInfo0"));
+
+		// leaving the arrangement by its close button shows them again too
+		p.Do("click ArrangementButton", "click ArrangementXButton");
+		Assert.NotNull(Game.Find("DungItem"));
+		Assert.Equal("balloon_feed_001", Marker("AnimalInfo0"));
 	}
 }
