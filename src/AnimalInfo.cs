@@ -1316,7 +1316,7 @@ public class AnimalInfo : MonoBehaviour {
 
 			// The direction is changed so that an animal at the pen boundary walks back inside it.
 			// The values are 0 for +x+z, 1 for -x+z, 2 for +x-z and 3 for -x-z. The limits come
-			// from the farm entry for the first upgrade level.
+			// from the farm entry for the current FARM upgrade level.
 			nTypeRandom = GetMovePositionCheck(nTypeRandom);
 			switch(nTypeRandom)
 			{
@@ -1475,50 +1475,50 @@ public class AnimalInfo : MonoBehaviour {
 
 	private int GetMovePositionCheck(int nType)
 	{
-		if(m_goChild.transform.localPosition.x <= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[0].x)
+		if(m_goChild.transform.localPosition.x <= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MINPOSITION].x)
 		{
 			nType = 0;
-			if(m_goChild.transform.localPosition.z <= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[0].z)
+			if(m_goChild.transform.localPosition.z <= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MINPOSITION].z)
 			{
 				nType = 0;
 			}
-			else if(m_goChild.transform.localPosition.z >= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[1].z)
+			else if(m_goChild.transform.localPosition.z >= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MAXPOSITION].z)
 			{
 				nType = 2;
 			}
 		}
-		else if(m_goChild.transform.localPosition.x >= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[1].x)
+		else if(m_goChild.transform.localPosition.x >= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MAXPOSITION].x)
 		{
 			nType = 1;
-			if(m_goChild.transform.localPosition.z <= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[0].z)
+			if(m_goChild.transform.localPosition.z <= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MINPOSITION].z)
 			{
 				nType = 1;
 			}
-			else if(m_goChild.transform.localPosition.z >= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[1].z)
+			else if(m_goChild.transform.localPosition.z >= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MAXPOSITION].z)
 			{
 				nType = 3;
 			}
 		}
-		else if(m_goChild.transform.localPosition.z <= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[0].z)
+		else if(m_goChild.transform.localPosition.z <= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MINPOSITION].z)
 		{
 			nType = 0;
-			if(m_goChild.transform.localPosition.x <= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[0].x)
+			if(m_goChild.transform.localPosition.x <= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MINPOSITION].x)
 			{
 				nType = 0;
 			}
-			else if(m_goChild.transform.localPosition.x >= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[1].x)
+			else if(m_goChild.transform.localPosition.x >= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MAXPOSITION].x)
 			{
 				nType = 1;
 			}
 		}
-		else if(m_goChild.transform.localPosition.z >= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[1].z)
+		else if(m_goChild.transform.localPosition.z >= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MAXPOSITION].z)
 		{
 			nType = 2;
-			if(m_goChild.transform.localPosition.x <= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[0].x)
+			if(m_goChild.transform.localPosition.x <= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MINPOSITION].x)
 			{
 				nType = 2;
 			}
-			else if(m_goChild.transform.localPosition.x >= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[1].x)
+			else if(m_goChild.transform.localPosition.x >= UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MAXPOSITION].x)
 			{
 				nType = 3;
 			}

@@ -90,9 +90,9 @@ public class AttackInfo : MonoBehaviour
             Soundmanager.instance.EffectSoundPlay(Soundmanager.EFFECTSOUND.ATTACKTOUCH);
 
         // Bar shows remaining taps: with a limit of 5 and 2 taps, fill is 1 - 2/5 = 0.6. Limit
-        // comes from upgrade slot 3.
-        m_pHp.m_usBar.fillAmount = 1.0f - ((float)m_nTouchCount / (float)UpgradeManager.instance.m_pAttackClick[UpgradeManager.instance.m_anUpgrade[3]].m_nValue);
-        if (UpgradeManager.instance.m_pAttackClick[UpgradeManager.instance.m_anUpgrade[3]].m_nValue <= m_nTouchCount)
+        // comes from the ATTACK upgrade level.
+        m_pHp.m_usBar.fillAmount = 1.0f - ((float)m_nTouchCount / (float)UpgradeManager.instance.m_pAttackClick[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.ATTACK]].m_nValue);
+        if (UpgradeManager.instance.m_pAttackClick[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.ATTACK]].m_nValue <= m_nTouchCount)
         {
             m_bDieCheck = true;
             SetAnimatorType(ANIMATORTYPE.IdleDie);

@@ -157,7 +157,7 @@ public class AttackManager : MonoBehaviour
 		m_lpAttack[nIndex].name = "AttackInfo" + m_nCreateCount;
 		m_lpAttack[nIndex].transform.parent = m_goThis.transform;
 		
-		// Picks one of four corners built from the x and z of m_vLimitValue[0] and [1] of the
+		// Picks one of four corners built from the x and z of the MINPOSITION and MAXPOSITION corners of the
 		// current farm level.
 		nInitValue = Random.Range (0, 4);
 		
@@ -170,20 +170,20 @@ public class AttackManager : MonoBehaviour
 		switch (nInitValue)
 		{
 		case 0:
-			m_lpAttack[nIndex].transform.localPosition = new Vector3(UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[0].x, 0, 
-			                                                         UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[0].z);
+			m_lpAttack[nIndex].transform.localPosition = new Vector3(UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MINPOSITION].x, 0, 
+			                                                         UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MINPOSITION].z);
 			break;
 		case 1:
-			m_lpAttack[nIndex].transform.localPosition = new Vector3(UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[0].x, 0, 
-			                                                         UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[1].z);
+			m_lpAttack[nIndex].transform.localPosition = new Vector3(UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MINPOSITION].x, 0, 
+			                                                         UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MAXPOSITION].z);
 			break;
 		case 2:
-			m_lpAttack[nIndex].transform.localPosition = new Vector3(UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[1].x, 0, 
-			                                                         UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[0].z);
+			m_lpAttack[nIndex].transform.localPosition = new Vector3(UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MAXPOSITION].x, 0, 
+			                                                         UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MINPOSITION].z);
 			break;
 		case 3:
-			m_lpAttack[nIndex].transform.localPosition = new Vector3(UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[1].x, 0, 
-			                                                         UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[1].z);
+			m_lpAttack[nIndex].transform.localPosition = new Vector3(UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MAXPOSITION].x, 0, 
+			                                                         UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MAXPOSITION].z);
 			break;
 		}
 		

@@ -109,10 +109,10 @@ public class ItemManager : MonoBehaviour
                                 m_pDungItem.m_goThis.name = "DungItem";
                                 m_pDungItem.m_goThis.transform.parent = m_goThis.transform;
                                 // Dung lands inside the current farm upgrade's box, with
-                                // m_vLimitValue[0] as the low corner and [1] as the high corner.
-                                m_pDungItem.transform.localPosition = new Vector3(Random.Range (UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[0].x,UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[1].x)
+                                // MINPOSITION as the low corner and MAXPOSITION as the high corner.
+                                m_pDungItem.transform.localPosition = new Vector3(Random.Range (UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MINPOSITION].x,UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MAXPOSITION].x)
                                     , 0
-                                                                                 , Random.Range(UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[0].z, UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vLimitValue[1].z));
+                                                                                 , Random.Range(UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MINPOSITION].z, UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MAXPOSITION].z));
                                 // Timer resets so the delete wait counts from spawn.
                                 m_fDungDTime = 0;
                                 m_eDungState = ITEMSTATE.DELETEWAIT;

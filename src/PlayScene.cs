@@ -96,9 +96,9 @@ public class PlayScene : MonoBehaviour
 		
 		if(null == UpgradeManager.instance)	{	Debug.Log("UpgradeManager.instance : Null");	return;	}
 		
-		// Coin interval comes from the coin-time upgrade (slot 1); the timer resets to 0, dropping
+		// Coin interval comes from the COINTIME upgrade; the timer resets to 0, dropping
 		// any time beyond the interval.
-		if(m_fPlayCoinTime >= UpgradeManager.instance.m_pCoinTime[UpgradeManager.instance.m_anUpgrade[1]].m_nValue)
+		if(m_fPlayCoinTime >= UpgradeManager.instance.m_pCoinTime[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.COINTIME]].m_nValue)
 		{
 			m_fPlayCoinTime = 0;
 			AnimalManager.instance.PlayTimeCoin();
@@ -150,9 +150,9 @@ public class PlayScene : MonoBehaviour
 			return;
 		}
 		
-		// Pasture upgrade slot 0: levels 0-2 use fence 0, 3-4 fence 1, 5-6 fence 2, 7-8 fence 3;
+		// FARM upgrade: levels 0-2 use fence 0, 3-4 fence 1, 5-6 fence 2, 7-8 fence 3;
 		// other levels leave the fences unchanged.
-		switch(UpgradeManager.instance.m_anUpgrade[0])
+		switch(UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM])
 		{
 		case 0:
 		case 1:
@@ -193,9 +193,9 @@ public class PlayScene : MonoBehaviour
 			return;
 		}
 		
-		// The limit is indexed by pasture level, so m_pPasture needs an entry for every level
+		// The limit is indexed by FARM level, so m_pPasture needs an entry for every level
 		// reached.
-		AnimalManager.instance.m_nLimitCount = (int)UpgradeManager.instance.m_pPasture[UpgradeManager.instance.m_anUpgrade[0]].m_nValue;
+		AnimalManager.instance.m_nLimitCount = (int)UpgradeManager.instance.m_pPasture[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_nValue;
 	}
 	
 	private void SetFanceType(int nType)
@@ -320,9 +320,9 @@ public class PlayScene : MonoBehaviour
 	
 	public void InitCamera()
 	{
-		// Camera start position and distance follow the pasture level, so m_pFarmInfo needs an
+		// Camera start position and distance follow the FARM level, so m_pFarmInfo needs an
 		// entry for each level.
-		m_pCamera.target.localPosition = UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_vStartPos;
-		m_pCamera.ChangeDistance(UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[0]].m_fWantedDistance);
+		m_pCamera.target.localPosition = UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vStartPos;
+		m_pCamera.ChangeDistance(UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_fWantedDistance);
 	}
 }
