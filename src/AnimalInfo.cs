@@ -210,7 +210,7 @@ public class AnimalInfo : MonoBehaviour {
 		}
 
 		Vector3 vPosition = Vector3.zero;
-		Vector3 vScale = Vector3.zero;
+		Vector3 vRotation = Vector3.zero;
 		string sName = m_goChild.name;
 
 		switch(m_eNowStep)
@@ -221,8 +221,8 @@ public class AnimalInfo : MonoBehaviour {
 			SetState(AnimalManager.ANIMALSTATE.GROWING);
 
 			vPosition = m_goChild.transform.localPosition;
-			// Despite the name, this holds the rotation, and it is copied back onto the new model.
-			vScale = m_goChild.transform.localEulerAngles;
+			// The rotation is copied back onto the new model.
+			vRotation = m_goChild.transform.localEulerAngles;
 			DestroyObject(m_goChild);
 			m_eNowStep = (AnimalManager.ANIMALSTEP)((int)m_eNowStep + 1);
 			break;
@@ -230,7 +230,7 @@ public class AnimalInfo : MonoBehaviour {
 			SetState(AnimalManager.ANIMALSTATE.PROCESSING);
 
 			vPosition = m_goChild.transform.localPosition;
-			vScale = m_goChild.transform.localEulerAngles;
+			vRotation = m_goChild.transform.localEulerAngles;
 			DestroyObject(m_goChild);
 			m_eNowStep = (AnimalManager.ANIMALSTEP)((int)m_eNowStep + 1);
 			break;
@@ -310,7 +310,7 @@ public class AnimalInfo : MonoBehaviour {
 		m_goChild.name = sName;
 		m_goChild.transform.parent = m_goThis.transform;
 		m_goChild.transform.localPosition = vPosition;
-		m_goChild.transform.localEulerAngles = vScale;
+		m_goChild.transform.localEulerAngles = vRotation;
 
 		// The animator is taken from the new model, because the old one was destroyed together
 		// with the previous child.
@@ -1238,7 +1238,7 @@ public class AnimalInfo : MonoBehaviour {
 	/// </summary>
 	public bool DeleteDisposeUI(ButtonClick.BUTTONTYPE eType)
 	{
-		bool isSaved = false;
+		bool bRefunded = false;
 		if(eType == ButtonClick.BUTTONTYPE.DISPOSECANCLE)
 		{
 			if(m_eDisposeState == DISPOSESTATE.WASMADE)
@@ -1247,7 +1247,7 @@ public class AnimalInfo : MonoBehaviour {
 			}
 			else if(m_eDisposeState == DISPOSESTATE.MADE)
 			{
-				isSaved = true;
+				bRefunded = true;
 
 				PlayerManager.instance.SetPoint(AnimalManager.instance.m_nBuyAnimalPrice);
 			}
@@ -1272,7 +1272,7 @@ public class AnimalInfo : MonoBehaviour {
 		DestroyObject(m_pDisposeUI.gameObject);
 		m_pDisposeUI = null;
 
-		return isSaved;
+		return bRefunded;
 	}
 	
 	public void DeleteAnimalUI()

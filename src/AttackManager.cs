@@ -52,7 +52,7 @@ public class AttackManager : MonoBehaviour
 	#endregion
 
 	#region Random Value
-	private int nInitValue;
+	private int nSpawnCorner;
 	private int nAddIndex;
 	#endregion
 
@@ -159,7 +159,7 @@ public class AttackManager : MonoBehaviour
 		
 		// Picks one of four corners built from the x and z of the MINPOSITION and MAXPOSITION corners of the
 		// current farm level.
-		nInitValue = Random.Range (0, 4);
+		nSpawnCorner = Random.Range (0, 4);
 		
 		if(null == UpgradeManager.instance)
 		{
@@ -167,7 +167,7 @@ public class AttackManager : MonoBehaviour
 			return;
 		}
 		
-		switch (nInitValue)
+		switch (nSpawnCorner)
 		{
 		case 0:
 			m_lpAttack[nIndex].transform.localPosition = new Vector3(UpgradeManager.instance.m_pFarmInfo[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.FARM]].m_vLimitValue[(int)Upgrade.FARMTRRESUREAREA.MINPOSITION].x, 0, 

@@ -76,8 +76,8 @@ public class Dispose : MonoBehaviour
         if (true == isDispose && AnimalManager.instance.GetDisposeModeCheck())
         {
             RaycastHit hit = new RaycastHit();
-            Ray Rparam = MainCameraControl.instance.m_cMainCamera.ScreenPointToRay(Input.mousePosition);
-            if (Physics.Raycast(Rparam.origin, Rparam.direction, out hit) == true)
+            Ray ray = MainCameraControl.instance.m_cMainCamera.ScreenPointToRay(Input.mousePosition);
+            if (Physics.Raycast(ray.origin, ray.direction, out hit) == true)
             {
                 // Only hits tagged Ground move the animal; other hits leave it where it was.
                 if ("Ground" == hit.transform.tag)

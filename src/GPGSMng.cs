@@ -19,7 +19,7 @@ public class GPGSMng : MonoBehaviour
 	
 	public bool bLogin { get; set; }
 
-	private string sTemp = string.Empty;
+	private string sLoginLog = string.Empty;
 
 	// Use this for initialization
 	void Start ()
@@ -48,11 +48,11 @@ public class GPGSMng : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The result is appended to sTemp, which OnGUI shows when m_bDebugLog is on.
+	/// The result is appended to sLoginLog, which OnGUI shows when m_bDebugLog is on.
 	/// </summary>
 	public void LoginCallBackGPGS(bool result)
 	{
-		sTemp += "LoginCallBackGPGS : " + result.ToString();
+		sLoginLog += "LoginCallBackGPGS : " + result.ToString();
 		bLogin = result;
 	}
 	
@@ -87,6 +87,6 @@ public class GPGSMng : MonoBehaviour
 	void OnGUI ()
 	{
 		if(m_bDebugLog)
-			GUILayout.Label ("Social.localUser.authenticated : " + Social.localUser.authenticated + ", " + sTemp);
+			GUILayout.Label ("Social.localUser.authenticated : " + Social.localUser.authenticated + ", " + sLoginLog);
 	}
 }

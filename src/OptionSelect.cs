@@ -121,7 +121,7 @@ public class OptionSelect : MonoBehaviour
         SetPoupType(SWITCHTYPE.OFF);
     }
 
-    string SetOptionPrefs()
+    string GetOptionPrefsKey()
     {
         string sVal = string.Empty;
 
@@ -157,11 +157,11 @@ public class OptionSelect : MonoBehaviour
             switch (m_eSwitchType)
             {
                 case SWITCHTYPE.ON:
-                    PlayerManager.instance.SetPrefs(SetOptionPrefs(), 1);
+                    PlayerManager.instance.SetPrefs(GetOptionPrefsKey(), 1);
                     break;
 
                 case SWITCHTYPE.OFF:
-                    PlayerManager.instance.SetPrefs(SetOptionPrefs(), 0);
+                    PlayerManager.instance.SetPrefs(GetOptionPrefsKey(), 0);
                     break;
             }
         }

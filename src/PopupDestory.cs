@@ -146,13 +146,13 @@ public class PopupDestory : MonoBehaviour
                             PlayerManager.instance.SetPrefs("StageOpen2", 1);
                             PlayerManager.instance.SetPoint(-2000);
 
-                            GameObject _go = GameObject.Find("02_Stage2");
+                            GameObject go = GameObject.Find("02_Stage2");
 
-                            if (null != _go)
+                            if (null != go)
                             {
-                                if (null != _go.GetComponent<StageButton>())
+                                if (null != go.GetComponent<StageButton>())
                                 {
-                                    _go.GetComponent<StageButton>().SetStageCheck();
+                                    go.GetComponent<StageButton>().SetStageCheck();
                                 }
                                 else
                                 {

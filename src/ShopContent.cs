@@ -131,14 +131,14 @@ public class ShopContent : MonoBehaviour
 	/// happens only if coins suffice and the entry's world y has not changed since the press, so
 	/// dragging the list to scroll does not buy anything.
 	/// </summary>
-	void OnPress(bool bFalg)
+	void OnPress(bool bPressed)
 	{
 		if (m_eSellType == SELLTYPE.NOTSELL)
 			return;
 
-		m_bPressCheck = bFalg;
+		m_bPressCheck = bPressed;
 
-		if (bFalg == false)
+		if (bPressed == false)
 		{
 			m_fUpYPos = transform.position.y;
 			PlayScene.instance.SetShopActive(false);
@@ -164,7 +164,7 @@ public class ShopContent : MonoBehaviour
 				}
 			}
 		}
-		else if (bFalg == true)
+		else if (bPressed == true)
 		{
 			m_fDownYPos = transform.position.y;
 		}

@@ -233,11 +233,11 @@ public class SmoothFollow : MonoBehaviour
 		distance = Mathf.Clamp(distance, minDistance, maxDistance);
 		transform.position -= currentRotation * Vector3.forward * distance;
 
-		Vector3 _cameraPosition = target.transform.position;
+		Vector3 lookAtPoint = target.transform.position;
 		// Look point sits target.y + height + targetHeight above the ground.
-		_cameraPosition.y = currentHeight + targetHeight;
+		lookAtPoint.y = currentHeight + targetHeight;
 
-		transform.LookAt(_cameraPosition);
+		transform.LookAt(lookAtPoint);
 	}
 
 	public float GetDistance()

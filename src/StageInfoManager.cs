@@ -153,7 +153,7 @@ public class StageInfoManager : MonoBehaviour
 		// Old keys are removed using the previously saved count before new ones are written. This
 		// way, if there are now fewer animals, no stale entries remain: with 5 saved and 3 now,
 		// indices 3 and 4 are deleted.
-		ResetRegeditDate();
+		DeleteSavedAnimalKeys();
 
 		// FirstRun is written before the animal-data null check. If the data is null, later loads
 		// still take the saved branch, read a count of 0 and start with an empty list.
@@ -284,7 +284,7 @@ public class StageInfoManager : MonoBehaviour
 	/// <summary>
 	/// Deletes every key from the last save, using the count that was stored with it.
 	/// </summary>
-	void ResetRegeditDate()
+	void DeleteSavedAnimalKeys()
 	{
 		string sSaveName = m_eStageLevelType.ToString() + m_sAnimaCountName;
 		int nAnimalCount = GetPrefs(sSaveName);

@@ -30,13 +30,11 @@ public class StoreList : MonoBehaviour
     {
     }
 
-    void OnPress(bool bFalg)
+    void OnPress(bool bPressed)
     {
-        bool bUp = true;
-        // bUp is always true, so the else branch runs exactly on press down.
-        m_bPressCheck = bFalg;
+        m_bPressCheck = bPressed;
 
-        if (false == bFalg)
+        if (false == bPressed)
         {
             // 마우스 업
             if (null != m_pDispose)
@@ -49,7 +47,7 @@ public class StoreList : MonoBehaviour
                 m_pDispose = null;
             }
         }
-        else if (bFalg == bUp)
+        else if (bPressed == true)
         {
             // 마우스 다운
             AnimalManager.instance.AddAnimal(m_eCreateType);
