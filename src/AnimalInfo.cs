@@ -1186,9 +1186,7 @@ public class AnimalInfo : MonoBehaviour {
 						// day one hour before the full 24 hours have passed.
 						DateTime cDate = new DateTime(m_dCreateDate.Year, m_dCreateDate.Month, m_dCreateDate.Day, m_dCreateDate.Hour, 0, 0);
 						
-						DateTime cDateNow = System.DateTime.Now;
-						
-						TimeSpan tDay = (TimeSpan) (cDateNow - cDate);
+						TimeSpan tDay = System.DateTime.Now - cDate;
 						
 						Debug.Log("tDay :  " + tDay);
 
@@ -1565,9 +1563,7 @@ public class AnimalInfo : MonoBehaviour {
 					// next day.
 					DateTime cDate = new DateTime(m_dCreateDate.Year, m_dCreateDate.Month, m_dCreateDate.Day, m_dCreateDate.Hour, 0, 0);
 					
-					DateTime cDateNow = System.DateTime.Now;
-					
-					TimeSpan tDay = (TimeSpan) (cDateNow - cDate);
+					TimeSpan tDay = System.DateTime.Now - cDate;
 					
 					string sName = AnimalManager.instance.m_pAnimalData[(int)m_eNowType].m_sAnimalName;
 					int nPrice = AnimalManager.instance.m_pAnimalData[(int)m_eNowType].m_nSellProcessing[(int)m_eNowStep];

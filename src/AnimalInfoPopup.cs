@@ -33,7 +33,6 @@ public class AnimalInfoPopup : MonoBehaviour
         }
         // The input day is clamped to the limit, so the bar never overfills. A limit of zero would
         // divide by zero here.
-        int nlDay = nLimitDay - nDay;
         float fVal = (float)nDay / (float)nLimitDay;
 
         m_ulbTitle.text = sTitle;

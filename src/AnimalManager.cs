@@ -87,7 +87,7 @@ public class AnimalManager : MonoBehaviour
 //-------------------Public function-----------------
 	public void InitAnimal()
 	{
-		ANIMALTYPE animalType = (ANIMALTYPE)ANIMALTYPE.TYPE1;
+		ANIMALTYPE animalType = ANIMALTYPE.TYPE1;
 
 		// Runs only while no herd exists, so a second call does nothing.
 		if (null == m_lpAnimal)
@@ -181,8 +181,6 @@ public class AnimalManager : MonoBehaviour
     /// </summary>
     public void InitAnimal(List<AnimalInfoData> lpData)
     {
-        ANIMALTYPE animalType = (ANIMALTYPE)ANIMALTYPE.TYPE1;
-
         if (null == m_lpAnimal)
         {
             m_lpAnimal = new List<AnimalInfo>();
@@ -220,11 +218,10 @@ public class AnimalManager : MonoBehaviour
                 m_lpAnimal[i].m_goChild.transform.localEulerAngles = lpData[i].m_vRotation;
                 m_lpAnimal[i].m_dCreateDate = lpData[i].m_dCreateDate;
 
-                System.DateTime time = System.DateTime.Now; 
                 // Days counts whole days only, so an animal dies once more than m_nLimitDay full
                 // days have passed since creation. For example, with a limit of 7, it dies after 8
                 // days.
-                if((time - m_lpAnimal[i].m_dCreateDate).Days > AnimalManager.instance.m_nLimitDay)
+                if((System.DateTime.Now - m_lpAnimal[i].m_dCreateDate).Days > AnimalManager.instance.m_nLimitDay)
                 {
                     m_lpAnimal[i].SetState(AnimalManager.ANIMALSTATE.DIE);
                 }
@@ -289,7 +286,6 @@ public class AnimalManager : MonoBehaviour
         PlayerManager.instance.SetPoint(-m_nBuyAnimalPrice);
             
 			int idx = m_lpAnimal.Count;
-            ANIMALTYPE animalType = eCreateType ;
 
 			m_lpAnimal.Add(((GameObject)GameObject.Instantiate(Resources.Load("Animal/AnimalInfo"))).GetComponent<AnimalInfo>());
 
@@ -311,17 +307,17 @@ public class AnimalManager : MonoBehaviour
                     case StageInfoManager.STAGELEVEL.STAGELEVEL1:
                         m_lpAnimal[idx].m_goChild = (GameObject)GameObject.Instantiate(Resources.Load("Animal/Stage2/Step1"));
                        
-                        m_lpAnimal[idx].SetAnimalType(animalType);
+                        m_lpAnimal[idx].SetAnimalType(eCreateType);
                         break;
                     case StageInfoManager.STAGELEVEL.STAGELEVEL2:
                         m_lpAnimal[idx].m_goChild = (GameObject)GameObject.Instantiate(Resources.Load("Animal/Stage2/Step1"));
                        
-                        m_lpAnimal[idx].SetAnimalType(animalType);
+                        m_lpAnimal[idx].SetAnimalType(eCreateType);
                         break;
                     case StageInfoManager.STAGELEVEL.STAGELEVEL3:
                         m_lpAnimal[idx].m_goChild = (GameObject)GameObject.Instantiate(Resources.Load("Animal/Stage3/Step1"));
                        
-                        m_lpAnimal[idx].SetAnimalType(animalType);
+                        m_lpAnimal[idx].SetAnimalType(eCreateType);
                         break;
                 }
             }

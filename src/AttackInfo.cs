@@ -91,7 +91,7 @@ public class AttackInfo : MonoBehaviour
 
         // Bar shows remaining taps: with a limit of 5 and 2 taps, fill is 1 - 2/5 = 0.6. Limit
         // comes from the ATTACK upgrade level.
-        m_pHp.m_usBar.fillAmount = 1.0f - ((float)m_nTouchCount / (float)UpgradeManager.instance.m_pAttackClick[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.ATTACK]].m_nValue);
+        m_pHp.m_usBar.fillAmount = 1.0f - ((float)m_nTouchCount / UpgradeManager.instance.m_pAttackClick[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.ATTACK]].m_nValue);
         if (UpgradeManager.instance.m_pAttackClick[UpgradeManager.instance.m_anUpgrade[(int)UpgradeManager.UPGRADETYPE.ATTACK]].m_nValue <= m_nTouchCount)
         {
             m_bDieCheck = true;

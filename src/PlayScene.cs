@@ -237,8 +237,6 @@ public class PlayScene : MonoBehaviour
 	
 	public void SetShopActive(bool bCheck)
 	{
-		bool bCreate = true;
-		
 		m_pShop.gameObject.SetActive(bCheck);
 		m_uspShopIcon.gameObject.SetActive(!bCheck);
 		
@@ -248,7 +246,7 @@ public class PlayScene : MonoBehaviour
 		case false:
 			return;
 		case true:
-			if(bCreate == bCheck)
+			if(bCheck)
 			{
 				m_pShop.CreateScroll();
 			}
