@@ -918,7 +918,7 @@ public class AnimalInfo : MonoBehaviour {
 	/// held in m_eOldState. Entering CURE settles nothing. Leaving CURE costs m_nCure coins. Feed
 	/// requests in either phase cost m_nFeed coins. Water gives m_nFeed as experience. Love and
 	/// growth give experience. Spawn gives m_nGrowth as coins. Per-step values are indexed by
-	/// m_eNowStep, and that step has already been advanced when AnimalStep runs after SetState.
+	/// m_eNowStep; AnimalStep raises the step only after SetState, so the payout uses the step left.
 	/// </summary>
 	private void GetStatePoint()
 	{

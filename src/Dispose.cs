@@ -26,8 +26,8 @@ public class Dispose : MonoBehaviour
         AnimalInfo info = transform.parent.GetComponent<AnimalInfo>();
         if (null != info)
         {
-            // Remembers the start position only on the first drag, so a repeated StartDispose does
-            // not overwrite it.
+            // Only an animal placed earlier saves where it stood, so Cancel can put it back; a newly
+            // bought one is refunded instead.
             if (info.m_eDisposeState == AnimalInfo.DISPOSESTATE.WASMADE)
                 info.m_vWasMadeOldPosition = info.m_goChild.transform.localPosition;
         }

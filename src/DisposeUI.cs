@@ -34,8 +34,8 @@ public class DisposeUI : MonoBehaviour
         UIRoot mobileUiRoot = GameObject.Find("UI_Root").GetComponent<UIRoot>();
         float fCorrectFactor = (float)mobileUiRoot.manualHeight / Screen.height;
 
-        // Same mapping as the status marker but shifted 0.05 left and 0.16 up, so the two markers
-        // do not overlap.
+        // Same mapping as the status marker, with this marker's own offset: 0.05 left and 0.16 up
+        // (the status marker uses 0 and 0.22).
         pos = new Vector3((pos.x * 1.0f) - 0.5f - 0.05f, (pos.y * 1.0f) - 0.5f + 0.16f, 0) * fCorrectFactor;
         pos.z = 0;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using STATE = AnimalManager.ANIMALSTATE;
 
-// Jobs 8, 9 and 13: the animal cycle, play-time coins with their effect, the animal info popup and selling.
+// The animal cycle, play-time coins with their effect, the animal info popup and selling.
 public class AnimalTests
 {
 	static AnimalInfo Animal(int i) { return AnimalManager.instance.GetAnimalData()[i]; }
@@ -20,7 +20,6 @@ public class AnimalTests
 		return Engine.SceneObjects.Where(g => g.name == "COINPLUS" && g.activeInHierarchy).Select(g => g.GetComponent<UILabel>().text).ToArray();
 	}
 
-	// Job 8
 	[Fact]
 	public void Animal_AsksFeedLoveAndGrowthAndGrowsIntoTheNextModel()
 	{
@@ -112,7 +111,6 @@ public class AnimalTests
 		Assert.All(models, m => Assert.True(m.GetComponents<TweenPosition>().Length <= 1 && m.GetComponents<TweenRotation>().Length <= 1));
 	}
 
-	// Job 9
 	[Fact]
 	public void PlayTimeCoins_ArePaidWithLabelsThatTheButtonSwitchesOff()
 	{
@@ -149,7 +147,6 @@ public class AnimalTests
 		Assert.Equal(coins + 18, Game.Coins);
 	}
 
-	// Job 13
 	[Fact]
 	public void AnimalInfo_FromPlacementModeShowsTheAnimalAndSellsIt()
 	{

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using STATE = AnimalManager.ANIMALSTATE;
 
-// Jobs 14, 15, 16, 18 and 19: items, intruders, the camera, farm expansion, relocation and the upgrade window.
+// Items, intruders, the camera, farm expansion, relocation and the upgrade window.
 public class FieldTests
 {
 	static int XP { get { return PlayerManager.instance.GetXP(); } }
@@ -18,7 +18,6 @@ public class FieldTests
 		return Game.Find(name);
 	}
 
-	// Job 14
 	[Fact]
 	public void Items_DungGivesXPAndMushroomGivesCoins()
 	{
@@ -53,7 +52,6 @@ public class FieldTests
 		Assert.Equal(0, XP);
 	}
 
-	// Job 15
 	[Fact]
 	public void Intruder_WarnsSpawnsWalksToAnAnimalAndDiesAfterItsTaps()
 	{
@@ -118,7 +116,6 @@ public class FieldTests
 		Assert.Null(Game.Find("Attack1"));
 	}
 
-	// Job 16
 	[Fact]
 	public void Camera_OneFingerPansTwoFingersZoomAndTwist()
 	{
@@ -170,7 +167,6 @@ public class FieldTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Job 18
 	[Fact]
 	public void Expansion_BuysTheNextFarmLevelOrAsksForCoins()
 	{
@@ -212,7 +208,6 @@ public class FieldTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Job 19
 	[Fact]
 	public void Relocation_ScattersTheAnimalsInsideTheFarm()
 	{

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6, 7, 20 and the shop list: the play scene from its upgrades, the herd saved and loaded.
+// The play scene from its upgrades, the herd saved and loaded, and the shop list.
 public class HerdTests
 {
 	static string ActiveFences()
@@ -24,7 +24,6 @@ public class HerdTests
 		PlayerPrefs.SetString(key + StageInfoManager.SAVEANIMALINFO.CREATEDATE, created.ToString());
 	}
 
-	// Job 6
 	[Fact]
 	public void PlayScene_FarmLevel3SetsTheSecondFenceLimitAndCamera()
 	{
@@ -56,7 +55,6 @@ public class HerdTests
 		Assert.Equal(UpgradeManager.instance.m_pFarmInfo[0].m_fWantedDistance, PlayScene.instance.m_pCamera.wantedDistance);
 	}
 
-	// Job 7
 	[Fact]
 	public void Herd_FirstRunGivesTheDefaultAnimals()
 	{
@@ -116,7 +114,6 @@ public class HerdTests
 		Assert.Equal(AnimalManager.ANIMALSTATE.DIE, AnimalManager.instance.GetAnimalData()[0].m_eNowState);
 	}
 
-	// Job 20
 	[Fact]
 	public void MenuBack_SavesTheHerdAndReenteringGivesTheSameHerd()
 	{
@@ -162,7 +159,6 @@ public class HerdTests
 		Assert.Equal(1, PlayerPrefs.GetInt("STAGELEVEL1FirstRun"));
 	}
 
-	// Issue 2: the shop list
 	[Fact]
 	public void ShopList_OneEntryPerTypeRebuiltOnEachOpening()
 	{

@@ -2,7 +2,7 @@ using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-5: cover, sign-in, menu stage buttons, buying a stage, options.
+// Cover, sign-in, menu stage buttons, buying a stage, options.
 public class MenuTests
 {
 	static StageButton Stage(string name)
@@ -10,7 +10,6 @@ public class MenuTests
 		return Game.Find(name).GetComponent<StageButton>();
 	}
 
-	// Job 1
 	[Fact]
 	public void Cover_TapOpensTheMenuOnceAndLogsTheScreenOnce()
 	{
@@ -34,7 +33,6 @@ public class MenuTests
 		Assert.Equal("MenuPage", GoogleAnalytics.instance.Screens[GoogleAnalytics.instance.Screens.Count - 1]);
 	}
 
-	// Job 2
 	[Fact]
 	public void SignIn_WithNoAccountIsRefusedAndLogoutIsHarmless()
 	{
@@ -73,7 +71,6 @@ public class MenuTests
 		}
 	}
 
-	// Job 3
 	[Fact]
 	public void StageButtons_AreLockedAtLevelOneAndStage1OpensTheDuckFarm()
 	{
@@ -112,7 +109,6 @@ public class MenuTests
 		Assert.Equal("PlayStage3", Application.loadedLevelName);
 	}
 
-	// Job 4
 	[Fact]
 	public void StageOpen_BuysStage2For2000CoinsAndTheButtonShowsItOpen()
 	{
@@ -156,7 +152,6 @@ public class MenuTests
 		Assert.Equal(Scenes.Menu, Application.loadedLevelName);
 	}
 
-	// Job 5
 	[Fact]
 	public void Options_SwitchesAreSavedAndSilenceTheirSounds()
 	{

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 21: the NG immediate-mode GUI library, drawn from a component's OnGUI as a game would.
+// The NG immediate-mode GUI library, drawn from a component's OnGUI as a game would.
 public class NGGuiTests
 {
 	[Fact]

@@ -4,12 +4,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10 and 17: XP, levels and the HUD; the popups.
+// XP, levels and the HUD; the popups.
 public class PopupTests
 {
 	static PlayerManager Pm { get { return PlayerManager.instance; } }
 
-	// Job 10
 	[Fact]
 	public void LevelUp_DungXpReachingTheThresholdOpensThePopupAndPaysTheReward()
 	{
@@ -64,7 +63,6 @@ public class PopupTests
 		Assert.Equal("50/" + costs[costs.Length - 1], Game.Text("PlayerInfoExp"));
 	}
 
-	// Job 17
 	[Fact]
 	public void Popups_OneAtATimeAndTheCloseButtonClosesIt()
 	{

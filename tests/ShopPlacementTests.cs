@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 11 and 12: the shop, and placement mode.
+// The shop, and placement mode.
 public class ShopPlacementTests
 {
 	static int Herd { get { return AnimalManager.instance.GetAnimalData().Count; } }
@@ -27,7 +27,6 @@ public class ShopPlacementTests
 		Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + " but was " + actual);
 	}
 
-	// Job 11
 	[Fact]
 	public void Shop_ListsTheStageAnimalsByPlayerLevel()
 	{
@@ -90,7 +89,6 @@ public class ShopPlacementTests
 		Assert.Equal(99, Game.Coins);
 	}
 
-	// Job 12
 	[Fact]
 	public void Placement_ConfirmKeepsTheNewAnimalWhereItStands()
 	{
