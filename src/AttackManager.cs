@@ -157,8 +157,8 @@ public class AttackManager : MonoBehaviour
 		m_lpAttack[nIndex].name = "AttackInfo" + m_nCreateCount;
 		m_lpAttack[nIndex].transform.parent = m_goThis.transform;
 		
-		// Picks one of four corners built from the x and z of the MINPOSITION and MAXPOSITION corners of the
-		// current farm level.
+		// Picks one of four corners built from the x and z of the current farm level's MINPOSITION
+		// and MAXPOSITION.
 		nSpawnCorner = Random.Range (0, 4);
 		
 		if(null == UpgradeManager.instance)
